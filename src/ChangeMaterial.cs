@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ChangeMaterial : MonoBehaviour 
+{
+    [SerializeField]
+    Material newMaterial;
+
+    public void ApllyNewMaterail()
+    {
+        // Assigning .material gives this renderer its own material instance and leaves the shared
+        // asset untouched.
+        gameObject.GetComponent<MeshRenderer>().material = newMaterial;
+        gameObject.GetComponent<BoxCollider>().isTrigger = false;
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Reports CONCRETE_LEVER_CLICKED when the lever scrollbar is pushed below halfway.
+/// </summary>
+public class LeverConcrete : MonoBehaviour {
+
+    [SerializeField]
+    float leverValueCurrent;
+    [SerializeField]
+    Scrollbar lever;
+    [SerializeField]
+    bool firstPush;
+
+
+	void Start () {
+        lever = GetComponent<Scrollbar>();
+        // Starting at 1 keeps the lever above 0.5, so loading the scene never fires the event.
+        lever.value = 1.0f;
+        leverValueCurrent = lever.value;
+        firstPush = true;
+                
+	}
+    void Update() {
+        float val;
+        if ((val = lever.value) == leverValueCurrent) return;
+        // Any change that does not broadcast re-arms firstPush, so the next change below 0.5 fires
+        // again.
+        if(lever.value < 0.5f && firstPush) {
+            Messenger<bool>.Broadcast("CONCRETE_LEVER_CLICKED", true, MessengerMode.DONT_REQUIRE_LISTENER);
+            firstPush = false;
+            leverValueCurrent = val;
+        } else {
+            firstPush = true;
+            leverValueCurrent = val;
+        }
+    }
+	
+	
+}
