@@ -114,7 +114,7 @@ public class BotController : MonoBehaviour, IManager {
             && Physics.Raycast(objects_spawned[i].npc.transform.position, objects_spawned[i].npc.transform.forward, out hit, 20f)) {
           if (hit.collider.CompareTag("TrafficCar")) {
             if (Physics.Raycast(hit.collider.transform.position, hit.collider.transform.forward, out hitBack, 20f)
-                && hitBack.collider.gameObject == gameObject)
+                && hitBack.collider.gameObject == objects_spawned[i].obj)
             {
               ReturnInPull(objects_spawned[i]);
               --i;

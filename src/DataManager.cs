@@ -78,7 +78,7 @@ public class DataManager : MonoBehaviour, IManager
         currentLevel = 1;
         // Development builds start with 30 levels unlocked.
         maxLevel = Debug.isDebugBuild ? 30 : 1;
-        steeringType = "Arrow";
+        steeringType = "Arrows";
     }
 
     [ContextMenu("Clear prefs")]

@@ -392,14 +392,13 @@ public class GUIController : MonoBehaviour
 
     /// <summary>
     /// Shows only the child at indexChild under parentObject and makes sure the parent is active.
-    /// The range check only logs, and GetChild still throws when the index is out of range.
+    /// An index out of range is logged, and GetChild still throws for it.
     /// </summary>
     public void NextNonDriveRegime(Transform parentObject, int indexChild)
     {
         int numChildren = parentObject.childCount;
-        // Child indices run from 0 to childCount - 1, so an index equal to childCount also passes
-        // this check.
-        if (indexChild > numChildren)
+        // Child indices run from 0 to childCount - 1, so an index equal to childCount is reported.
+        if (indexChild >= numChildren)
         {
             Debug.Log("There is no child nubmer " + indexChild + " in " + parentObject);
         }
@@ -414,7 +413,7 @@ public class GUIController : MonoBehaviour
     public void SwitchRegime(int indexNonDrive)
     {
         // An ad may be shown before every regime switch.
-        MyAdsManager.Instance.ShowRandomAds(1, VideoAdsContant.Interval_ControlSwitch, 4000);
+        MyAdsManager.Instance.ShowRandomAds(eMyAdsTypes.Interstitial, VideoAdsContant.Interval_ControlSwitch, 4000);
         if (Managers.Player.driveRegime == PlayerManager.PlayerState.Drive)
         {
             // The player state changes before the interface is rebuilt, because the interface

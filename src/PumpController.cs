@@ -132,8 +132,8 @@ public class PumpController : MonoBehaviour
             return;
         }
 
-        playHydraulicSound = false;
         HydraulicSound (playHydraulicSound);
+        playHydraulicSound = false;
     }
 
     //FIXEDUPDATE
