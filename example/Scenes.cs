@@ -470,7 +470,7 @@ public static class Scenes
         GameObject parent = tower;
         for (int i = 0; i < arms.Length; i++)
         {
-            var section = Go("ConcretePumpSection" + (i + 1), parent, 0, i == 0 ? 1 : 0, i == 0 ? 0 : 8);
+            var section = Go("ConcretePumpSection" + (i + 1), parent, 0, i == 0 ? 3 : 0, i == 0 ? 0 : 8);
             Box(section, V(0, 0, 4), V(1, 1, 6), true);
             section.AddComponent<ArmCollision>();
             arms[i] = new ArmInput { arm = section.transform, parent = parent.transform, xRotAxis = true,
