@@ -17,7 +17,6 @@ public class HelperTests : GameTest
         return c;
     }
 
-    static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " vs " + actual); }
 
     [Fact]
     public void J28_HornGearAndSpringControlsActWhileHeldAndReset()

@@ -6,9 +6,7 @@ using Xunit;
 /// <summary>The Game scene's level flow: start, mission text, navigation, progress, win, loss, HUD buttons, regimes.</summary>
 public class LevelTests : GameTest
 {
-    static bool On(string name) { return Obj(name).activeInHierarchy; }
 
-    static string Slide() { return Get<Text>("MissionTextLabel").text; }
 
     static void Done(string key) { Messenger<string, int>.Broadcast("ACTION_DONE", key, 1, MessengerMode.DONT_REQUIRE_LISTENER); }
 

@@ -7,9 +7,7 @@ using Xunit;
 /// <summary>The rules under the level flow: progress, unlocking, next level, tutorials, slides, regime branches.</summary>
 public class MissionRulesTests : GameTest
 {
-    static bool On(string name) { return Obj(name).activeInHierarchy; }
 
-    static string Slide() { return Get<Text>("MissionTextLabel").text; }
 
     static void Open(int level, int firstRun, int maxLevel)
     {

@@ -34,7 +34,6 @@ public class VehicleTests : GameTest
     static float Angle(float euler) { return euler > 180 ? euler - 360 : euler; }
     /// <summary>At a limit, give or take one frame's step.</summary>
     static void AtLimit(float limit, float actual) { Assert.InRange(actual, limit - 0.41f, limit + 0.41f); }
-    static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual); }
     /// <summary>Lets a level's mission take more reports than its scene needs, so it runs on.</summary>
     static void NeedMore(int level) { Get<MultiMission>("Level" + level).multiMission[0].progressToFinish = 99; }
 
