@@ -1,5 +1,6 @@
-// The start example: loads the Menu scene as the player does, taps a level button (argument, default
-// 1) and runs the Game scene for 5 seconds. The game's log goes to the console.
+// The start example: loads the Menu scene as the player does, opens the level page, taps a level
+// button (argument, default 1), runs the Game scene for 5 seconds and quits. The game's log goes to
+// the console.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,16 +14,22 @@ static class Program
         Scenes.Register();
         EngineHost.LoadScene("Menu");
         EngineHost.RunFrame();
+        // The start menu's button opens the level page.
+        EngineHost.Find("StartMenu").SetActive(false);
+        EngineHost.Find("LevelsMenu").SetActive(true);
+        EngineHost.RunFrame();
 
         // A tap reaches only an enabled Button; its OnClick calls MenuManager.LoadGame(level).
         GameObject button = EngineHost.Find("LevelButton" + level);
         if (button == null || !button.GetComponent<Button>().enabled)
         {
             Console.WriteLine("Level " + level + " is locked (or there is no such level).");
+            EngineHost.Quit();
             return 1;
         }
         EngineHost.Find("MenuManager").GetComponent<MenuManager>().LoadGame(level);
         EngineHost.RunSeconds(5f);
+        EngineHost.Quit();
         return 0;
     }
 }

@@ -103,7 +103,7 @@ public static class Scenes
 
     // ---------------------------------------------------------------- Menu scene
 
-    /// <summary>Menu: MenuManager with a button per level, UIController with its five panels,
+    /// <summary>Menu: MenuManager with a button per level (each a LevelButton), UIController with its five panels,
     /// DataContainer, FirstLocationButton.</summary>
     public static void BuildMenu()
     {
@@ -120,7 +120,7 @@ public static class Scenes
         var buttons = new GameObject[LevelCount];
         for (int i = 0; i < LevelCount; i++)
         {
-            buttons[i] = Btn<Button>("LevelButton" + (i + 1), levels);
+            buttons[i] = Btn<LevelButton>("LevelButton" + (i + 1), levels);
             Label("Text", buttons[i]).text = (i + 1).ToString();
             Ui("ImageLock", buttons[i]);
         }
@@ -167,11 +167,6 @@ public static class Scenes
         Btn<SwitchRegimeButton>("ExcavatorSwitchRegimeButton", excavatorControllers);
         var pileDriverControllers = Ui("PileDriverControllers", hud, false);
         Btn<SwitchRegimeButton>("PileDriverSwitchRegimeButton", pileDriverControllers);
-        foreach (var s in hud.GetComponentsInChildren<SwitchRegimeButton>(true))
-        {
-            s.driveRegime = driveIcon;
-            s.nondriveRegime = workIcon;
-        }
 
         var mixerRegime = Ui("ConcreteMixerRegime", hud, false);
         var lever = Ui("ConcreteLever", mixerRegime);
@@ -188,13 +183,20 @@ public static class Scenes
         Btn<Button>("ConcreteHoseButton", pumpRegime);
         var towerRegime = Ui("CraneTowerRegime", hud, false);
         Btn<GrabbButton>("CraneTowerGrabbButton", towerRegime);
+        // The pump's and the tower crane's panels stay on in drive mode, with their own way back to work.
+        Btn<SwitchRegimeButton>("ConcretePumpSwitchRegimeButton", pumpRegime);
+        Btn<SwitchRegimeButton>("CraneTowerSwitchRegimeButton", towerRegime);
+        foreach (var s in hud.GetComponentsInChildren<SwitchRegimeButton>(true))
+        {
+            s.driveRegime = driveIcon;
+            s.nondriveRegime = workIcon;
+        }
 
         var nonStaticUi = Ui("NonStaticInterface", hud);
         var win = Ui("WinPanel", hud, false);
         Btn<NextLevelButton>("NextLevelButton", win);
         Btn<Restart>("WinRestartButton", win);
         Btn<MenuButton>("WinMenuButton", win);
-        Btn<LevelButton>("WinLevelButton", win);
         var lose = Ui("LosePanel", hud, false);
         Btn<Restart>("LoseRestartButton", lose);
         Btn<MenuButton>("LoseMenuButton", lose);

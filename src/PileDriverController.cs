@@ -260,6 +260,7 @@ public class PileDriverController : MonoBehaviour
         {
             obj.transform.localPosition += (new Vector3(0f, speedMovement * Time.deltaTime, 0f));
             playHydraulicSound = true;           
+            if (deformator) deformer.canDeform = false;
         }
         else if (control.value == 0f && t > minPos)
         {           

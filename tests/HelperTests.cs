@@ -58,7 +58,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J28_HudButtonsSwapIconsBroadcastClicksAndLevelButtonShowsAnAd()
+    public void J28_HudButtonsSwapIconsBroadcastClicksAndTheLevelPageShowsOneAd()
     {
         StartLevel(3); // the crane shows the work-mode button
         var regime = Get<SwitchRegimeButton>("RccNonDriveRegimeButton");
@@ -69,18 +69,13 @@ public class HelperTests : GameTest
         regime.Click();
         Assert.Same(regime.driveRegime, icon.sprite);
 
-        int ads = Log.Count(l => l.Contains("mediaLoadInter"));
-        Obj("WinPanel").SetActive(true);
-        Assert.Equal(ads + 1, Log.Count(l => l.Contains("mediaLoadInter")));
-
         var clicks = new (string, Action)[] {
             ("GRABB_CLICKED", Get<GrabbButton>("CraneGrabbButton").Click),
             ("PAUSE_CLICKED", Get<PauseButton>("PauseButton").Click),
             ("PLAY_CLICKED", Get<PlayButton>("PlayButton").Click),
             ("RESTAR_CLICKED", Get<Restart>("WinRestartButton").Click),
             ("NEXT_LEVEL_CLICKED", Get<NextLevelButton>("NextLevelButton").Click),
-            ("MENU_CLICKED", Get<MenuButton>("WinMenuButton").Click),
-            ("LEVEL_BUTTON_CLICKED", Get<LevelButton>("WinLevelButton").Click) };
+            ("MENU_CLICKED", Get<MenuButton>("WinMenuButton").Click) };
         foreach (var (message, click) in clicks)
         {
             int heard = 0;
@@ -89,6 +84,20 @@ public class HelperTests : GameTest
             click();
             Messenger.RemoveListener(message, listener);
             Assert.True(heard == 1, message);
+        }
+        Assert.Empty(Obj("GUI").GetComponentsInChildren<LevelButton>(true));
+
+        // The menu's level buttons share one interstitial each time the level page opens.
+        EngineHost.LoadScene("Menu");
+        EngineHost.RunFrame();
+        Obj("StartMenu").SetActive(false);
+        foreach (int opened in new[] { 1, 2 })
+        {
+            int ads = Log.Count(l => l.Contains("mediaLoadInter"));
+            Obj("LevelsMenu").SetActive(true);
+            EngineHost.RunFrame();
+            Assert.Equal(ads + 1, Log.Count(l => l.Contains("mediaLoadInter")));
+            Obj("LevelsMenu").SetActive(false);
         }
     }
 

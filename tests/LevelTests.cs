@@ -214,5 +214,14 @@ public class LevelTests : GameTest
         Assert.False(On("ExcavatorRegime"));
         Assert.True(On("ExcavatorControllers"));
         Assert.True(Get<RCCCarCamera>("MainCamera").enabled);
+        StartLevel(6); // the tower crane starts in work mode; its panel holds the way back from drive
+        gui = Get<GUIController>("GUI");
+        gui.SwitchRegime(0);
+        Assert.Equal(PlayerManager.PlayerState.Drive, Managers.Player.driveRegime);
+        Assert.False(On("RccNonDriveRegimeButton"));
+        Assert.True(On("CraneTowerSwitchRegimeButton"));
+        gui.SwitchRegime(0); // its tap
+        Assert.Equal(PlayerManager.PlayerState.NonDrive, Managers.Player.driveRegime);
+        Assert.True(On("CraneTowerRegime"));
     }
 }

@@ -74,11 +74,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J5_TheMusicButtonFlipsTheSavedSettingAndTheVolume()
+    public void J5_TheMusicButtonFlipsTheSavedSettingAndTheVolumeAndItLastsAfterQuit()
     {
         OpenMenu();
         MyAdsManager.Instance.OnMusicButtonClicked("");
         Assert.Equal((0, 0f), (PlayerPrefs.GetInt("music_on"), AudioListener.volume));
+        EngineHost.Quit();
+        EngineHost.Reset(SaveFolder);
+        Scenes.Register();
+        OpenMenu();
+        Assert.Equal((0, 0f), (PlayerPrefs.GetInt("music_on", 1), AudioListener.volume));
         MyAdsManager.Instance.OnMusicButtonClicked("");
         Assert.Equal((1, 1f), (PlayerPrefs.GetInt("music_on"), AudioListener.volume));
     }

@@ -146,6 +146,13 @@ public class VehicleTests : GameTest
         Run(2);
         Assert.Equal(130, drill.localPosition.y, 0);
         Assert.True(deformer.canDeform);
+        Set("PileDriverDrillControl", 1); // rising in the zone
+        EngineHost.RunFrame();
+        Assert.False(deformer.canDeform);
+        Assert.True(drill.localPosition.y > 130);
+        Set("PileDriverDrillControl", 0);
+        EngineHost.RunFrame();
+        Assert.True(deformer.canDeform);
         Assert.Equal(new[] { true }, underTerrain);
         Assert.Equal(0, Angle(tower.eulerAngles.y), 0);
         T("PileDriver").position += 50 * Vector3.right; // out of the zone, still going down
