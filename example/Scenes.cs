@@ -17,8 +17,6 @@ public static class Scenes
     /// <summary>The project's settings (layers, bundle id) and both scenes: Menu 0, Game 1.</summary>
     public static void Register()
     {
-        LayerMask.SetLayerName(0, "Default");
-        LayerMask.SetLayerName(5, "UI");
         LayerMask.SetLayerName(CargoLayer, "Cargo");
         LayerMask.SetLayerName(RoadLayer, "Road");
         LayerMask.SetLayerName(ConcreteLayer, "Concrete");

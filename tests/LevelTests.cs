@@ -214,6 +214,7 @@ public class LevelTests : GameTest
         Assert.False(On("ExcavatorRegime"));
         Assert.True(On("ExcavatorControllers"));
         Assert.True(Get<RCCCarCamera>("MainCamera").enabled);
+
         StartLevel(6); // the tower crane starts in work mode; its panel holds the way back from drive
         gui = Get<GUIController>("GUI");
         gui.SwitchRegime(0);

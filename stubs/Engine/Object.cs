@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() { return id; }
-
         // Unity's null rule: a destroyed object equals null and converts to false.
         static bool Dead(Object o) { return (object)o == null || o.destroyed; }
 
@@ -53,13 +51,6 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keep = true;
         }
 
-        public static Object Instantiate(Object original) { return World.Clone(original, null, null); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return World.Clone(original, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)World.Clone(original, null, null); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -74,8 +65,6 @@ namespace UnityEngine
             if (typeof(T) == typeof(GameObject)) return active.Cast<T>().ToArray();
             return active.SelectMany(g => g.components).OfType<T>().ToArray();
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
     }
 
     public sealed class GameObject : Object
@@ -161,16 +150,6 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -195,13 +174,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public bool CompareTag(string t) { return go.CompareTag(t); }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -215,6 +190,5 @@ namespace UnityEngine
         internal bool awoken, started, live;
 
         public bool enabled { get { return enabledFlag; } set { World.SetEnabled(this, value); } }
-        public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         internal bool Usable { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
 
@@ -124,7 +123,6 @@ namespace UnityEngine
         public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1;
     }
 
     public class Joint : Component

@@ -34,12 +34,9 @@ namespace UnityEngine
         public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { Write(message, LogType.Log); }
-        public static void Log(object message, Object context) { Write(message, LogType.Log); }
-        public static void LogWarning(object message) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
         public static void LogException(Exception exception) { Write(exception, LogType.Exception); }
 
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
 
         static void Write(object message, LogType type)
@@ -143,7 +140,5 @@ namespace UnityEngine.SceneManagement
             if (index < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
             else World.RequestScene(index);
         }
-
-        public static void LoadScene(int sceneBuildIndex) { World.RequestScene(sceneBuildIndex); }
     }
 }

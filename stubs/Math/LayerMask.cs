@@ -44,25 +44,5 @@ namespace UnityEngine
                 if (names[i] == layerName) return i;
             return -1;
         }
-
-        /// <summary>The layer's name, or "" for an unnamed or invalid layer.</summary>
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= 32) return "";
-            return names[layer];
-        }
-
-        /// <summary>The mask of the named layers; unknown names are skipped.</summary>
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null) throw new ArgumentNullException(nameof(layerNames));
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 }

@@ -136,15 +136,6 @@ namespace UnityEngine
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
         }
 
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            return new Quaternion(
-                a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t,
-                a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
-        }
-
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -171,8 +162,6 @@ namespace UnityEngine
                 (float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb),
                 (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb)).normalized;
         }
-
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         /// <summary>Rotation whose forward is <paramref name="forward"/> and whose up is as close to
         /// <paramref name="upwards"/> as possible. A zero forward gives identity.</summary>

@@ -34,18 +34,5 @@ namespace UnityEngine
                 return new Vector2((float)(r * Math.Cos(angle)), (float)(r * Math.Sin(angle)));
             }
         }
-
-        /// <summary>A point uniformly distributed in the ball of radius 1.</summary>
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    double x = rng.NextDouble() * 2 - 1, y = rng.NextDouble() * 2 - 1, z = rng.NextDouble() * 2 - 1;
-                    if (x * x + y * y + z * z <= 1.0) return new Vector3((float)x, (float)y, (float)z);
-                }
-            }
-        }
     }
 }
