@@ -77,6 +77,7 @@ public class CraneController : MonoBehaviour
         if(Managers.Player.driveRegime != PlayerManager.PlayerState.NonDrive)
         {
             HydraulicSound(false);
+            currentHydraulicStatus = false;
             return;
         }
 

@@ -150,12 +150,14 @@ public class CraneTowerController : MonoBehaviour
     {
         if (enable)
         {
-            hydraulicSound.Play();
+            // Play only on a change: calling it every frame would restart the clip.
+            if (!currentHydraulicStatus) hydraulicSound.Play();
         }
         else
         {
             hydraulicSound.Stop();
         }
+        currentHydraulicStatus = enable;
 
         // The flag is set by Update (tower) and FixedUpdate (Hook), then read and cleared once per
         // Update.

@@ -475,9 +475,8 @@ public class GUIController : MonoBehaviour
         }
 
         pauseDescription.text = string.Empty;
-        // The pause description joins the mission parts with no separator. This line reads
-        // missionTextCurrent without the null check used above.
-        for (int i = 0; i < missionTextCurrent.textPart.Length; i++)
+        // The pause description joins the mission parts with no separator; a null mission adds none.
+        for (int i = 0; i < missionTextLength; i++)
         {
             pauseDescription.text += missionTextCurrent.textPart[i];
         }

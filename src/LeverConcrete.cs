@@ -25,14 +25,13 @@ public class LeverConcrete : MonoBehaviour {
     void Update() {
         float val;
         if ((val = lever.value) == leverValueCurrent) return;
-        // Any change that does not broadcast re-arms firstPush, so the next change below 0.5 fires
-        // again.
+        // A change back to 0.5 or above re-arms firstPush, so the next push below 0.5 fires again.
         if(lever.value < 0.5f && firstPush) {
             Messenger<bool>.Broadcast("CONCRETE_LEVER_CLICKED", true, MessengerMode.DONT_REQUIRE_LISTENER);
             firstPush = false;
             leverValueCurrent = val;
         } else {
-            firstPush = true;
+            firstPush = val >= 0.5f;
             leverValueCurrent = val;
         }
     }

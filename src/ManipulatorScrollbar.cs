@@ -20,8 +20,8 @@ public class ManipulatorScrollbar : MonoBehaviour, IPointerDownHandler, IPointer
     {
         if (pressed)
         {
-            // value only follows the scrollbar while pressed. After release it keeps the last
-            // reading.
+            // value only follows the scrollbar while pressed. Release sets it back to 0.5 with the
+            // handle.
             value = GetComponent<Scrollbar>().value;
         }
     }
@@ -34,6 +34,7 @@ public class ManipulatorScrollbar : MonoBehaviour, IPointerDownHandler, IPointer
     {
         pressed = false;
         GetComponent<Scrollbar>().value = 0.5f;
+        value = 0.5f;
     }
     /// <summary>
     /// Resets like a release, so a control hidden mid-drag does not stay held.
@@ -42,5 +43,6 @@ public class ManipulatorScrollbar : MonoBehaviour, IPointerDownHandler, IPointer
     {
         pressed = false;
         GetComponent<Scrollbar>().value = 0.5f;
+        value = 0.5f;
     }
 }

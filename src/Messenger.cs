@@ -68,6 +68,7 @@ public static class Messenger {
     {
         MessengerInternal.OnBroadcasting(eventType, mode);
         var list = MessengerInternal.GetInvocationList<Func<TReturn>>(eventType);
+        if (list == null) return;
         // The query is lazy. Each handler runs during the foreach below, and its result reaches
         // returnCall before the next handler runs.
         var result = from del in list select InvokeHandler(del);
@@ -135,6 +136,7 @@ public static class Messenger<T> {
     {
         MessengerInternal.OnBroadcasting(eventType, mode);
         var list = MessengerInternal.GetInvocationList<Func<T, TReturn>>(eventType);
+        if (list == null) return;
         // Lazy as well: each handler gets the same arg1, and its result is passed on before the
         // next handler is invoked.
         var result = from del in list select del(arg1);
@@ -193,6 +195,7 @@ public static class Messenger<T,U> {
     {
         MessengerInternal.OnBroadcasting(eventType, mode);
         var list = MessengerInternal.GetInvocationList<Func<T, U, TReturn>>(eventType);
+        if (list == null) return;
         // Handlers run one at a time as the foreach pulls results.
         var result = from del in list select del(arg1, arg2);
 

@@ -25,8 +25,6 @@ public class MyGameManagerController : MonoBehaviour
     void Start()
     {
         Debug.Log("killer--MyGameManagerController--Start");
-        // Start runs a frame after creation, so GetInstance can make a second object if called
-        // again before then.
         instance = this;
     }
 
@@ -44,8 +42,8 @@ public class MyGameManagerController : MonoBehaviour
 
             DontDestroyOnLoad(go.gameObject);
 
-            // Returned directly because instance is not yet set at this point.
-            return go.GetComponent<MyGameManagerController>();
+            // Set here, as Start runs only a frame after creation.
+            return instance = go.GetComponent<MyGameManagerController>();
 
         }
         return instance;

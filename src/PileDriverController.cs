@@ -138,6 +138,7 @@ public class PileDriverController : MonoBehaviour
             ApllyTrackOffset();
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
+            currentHydraulicStatus = false;
             return;                
         }
         
@@ -320,9 +321,9 @@ public class PileDriverController : MonoBehaviour
         float v = CrossPlatformInputManager.GetAxis("PileDriverMovingVertical");
         float h = CrossPlatformInputManager.GetAxis("PileDriverMovingHorizontal");
 
-        // The tracks scroll by the body's speed. The turn input h scrolls them in opposite
-        // directions.
-        if (v > 0 || GetComponent<Rigidbody>().velocity.magnitude > 0.03f)
+        // The tracks scroll by the body's speed, backward while reversing. The turn input h scrolls
+        // them in opposite directions.
+        if (v > 0 || (v == 0 && GetComponent<Rigidbody>().velocity.magnitude > 0.03f))
         {
             leftTrack.mainTextureOffset += new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
             rightTrack.mainTextureOffset += new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);

@@ -282,7 +282,7 @@ public class PumpController : MonoBehaviour
         Vector3 localSavedAngle = rotator.localEulerAngles;
         // Rotates first, then measures. A step that lands outside [minAngle, maxAngle] is undone,
         // which keeps the arm at its last in-range pose and clears the sound flag.
-        rotator.Rotate (Vector3.right, s);
+        rotator.Rotate (v, s);
 
         // The third vector only decides the sign of the angle.
         float currentAngle = DirectionAngle (armInput.parent.up, rotator.up, Vector3.Cross (armInput.parent.right, armInput.parent.up));
@@ -290,7 +290,7 @@ public class PumpController : MonoBehaviour
         if (currentAngle < minAngle || currentAngle > maxAngle)
         {
             playHydraulicSound = false;
-            rotator.Rotate (Vector3.right, -1 * s);
+            rotator.Rotate (v, -1 * s);
         }
 
         return input;
@@ -333,7 +333,7 @@ public class PumpController : MonoBehaviour
                 hydraulicSound.Stop ();
             }
 
-            currentHydraulicStatus = playHydraulicSound;
+            currentHydraulicStatus = enable;
         }
     }
 

@@ -49,11 +49,12 @@ public class HelperTests : GameTest
         EngineHost.RunFrame();
         Assert.Equal(0.9f, spring.value);
         spring.OnPointerUp(null);
-        Assert.Equal(0.5f, slider.value);
+        Assert.Equal((0.5f, 0.5f), (slider.value, spring.value));
         spring.OnPointerDown(null);
         slider.value = 0.1f;
+        EngineHost.RunFrame();
         Obj("CraneRegime").SetActive(false);
-        Assert.Equal(0.5f, slider.value);
+        Assert.Equal((0.5f, 0.5f), (slider.value, spring.value));
         Assert.False(spring.pressed);
     }
 

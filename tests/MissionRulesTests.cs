@@ -87,6 +87,12 @@ public class MissionRulesTests : GameTest
             "Drive the truck through the checkpoints.", "Deliver the cargo to the building site." }, slides);
         Assert.Equal("Drive the truck through the checkpoints.Deliver the cargo to the building site.",
             Get<Text>("PauseDescription").text);
+
+        Field<TextList[]>(Managers.Text, "missionText")[0] = null; // a mission with no text
+        Managers.Data.firstRun = 0;
+        Get<GUIController>("GUI").SetMissionText(-1);
+        Assert.Equal("Steer with the arrows, the pedals drive.", Slide());
+        Assert.Equal("", Get<Text>("PauseDescription").text);
     }
 
     [Theory]

@@ -10,6 +10,9 @@ public class RulesTests : GameTest
     {
         Assert.ThrowsAny<Exception>(() => Messenger.Broadcast("RULES_NONE"));
         Messenger.Broadcast("RULES_NONE", MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger.Broadcast<int>("RULES_NONE", r => { }, MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger<int>.Broadcast<int>("RULES_NONE", 1, r => { }, MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger<int, int>.Broadcast<int>("RULES_NONE", 1, 2, r => { }, MessengerMode.DONT_REQUIRE_LISTENER);
         Action handler = () => { };
         Messenger.AddListener("RULES_NONE", handler);
         Messenger.Broadcast("RULES_NONE");

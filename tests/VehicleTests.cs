@@ -175,6 +175,12 @@ public class VehicleTests : GameTest
         body.velocity = Vector3.forward;
         Run(1);
         Assert.True(track.mainTextureOffset.y < -0.5f);
+        float ahead = track.mainTextureOffset.y;
+        Axis("PileDriverMovingVertical", -1); // reversing
+        body.velocity = -Vector3.forward;
+        Run(1);
+        Assert.True(track.mainTextureOffset.y > ahead + 0.5f);
+        Axis("PileDriverMovingVertical", 0);
 
         body.velocity = Vector3.zero;
         SwitchRegime();
@@ -213,6 +219,7 @@ public class VehicleTests : GameTest
         Axis("ConcretePumpHorizontal", 1);
         Run(1);
         Assert.Equal(20, T("ConcretePumpTower").eulerAngles.y, 0);
+        Assert.True(Get<AudioSource>("ConcretePump").isPlaying);
         Axis("ConcretePumpHorizontal", -1);
         Run(1);
         Axis("ConcretePumpHorizontal", 0);
@@ -390,8 +397,16 @@ public class VehicleTests : GameTest
         GameObject particle = Obj("ConcreteMixerParticle"), film = Obj("FilmCamera");
         SwitchRegime();
         EngineHost.RunFrame();
-        Set("ConcreteLever", 0.2f); // out of the zone
-        EngineHost.RunFrame();
+        int pulls = 0;
+        void Pulled(bool on) { pulls++; }
+        Messenger<bool>.AddListener("CONCRETE_LEVER_CLICKED", Pulled);
+        foreach (float lever in new[] { 0.2f, 0.1f, 0f }) // one push, out of the zone
+        {
+            Set("ConcreteLever", lever);
+            EngineHost.RunFrame();
+        }
+        Messenger<bool>.RemoveListener("CONCRETE_LEVER_CLICKED", Pulled);
+        Assert.Equal(1, pulls);
         Assert.False(particle.activeSelf);
         Assert.False(film.activeSelf);
 
