@@ -5,7 +5,7 @@ public class ChangeMaterial : MonoBehaviour
     [SerializeField]
     Material newMaterial;
 
-    public void ApllyNewMaterail()
+    public void ApplyNewMaterial()
     {
         // Assigning .material gives this renderer its own material instance and leaves the shared
         // asset untouched.

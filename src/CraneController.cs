@@ -84,9 +84,9 @@ public class CraneController : MonoBehaviour
         // Reset every frame, so the sound reflects only movement made in this frame.
         playHydraulicSound = false;
 
-        ApllyLifting();
-        ApllyTelescopic();
-        ApllyHooking();
+        ApplyLifting();
+        ApplyTelescopic();
+        ApplyHooking();
 
         // The tower turns only while the joystick component is enabled.
         if (towerControl.enabled)
@@ -117,7 +117,7 @@ public class CraneController : MonoBehaviour
         hook.transform.position = new Vector3(trossAnchor.transform.position.x, hook.transform.position.y, trossAnchor.transform.position.z);
     }
 
-    void ApllyTelescopic()
+    void ApplyTelescopic()
     {
         // Each scrollbar works as a three-way switch: 1 extends, 0 retracts, and any other value
         // holds still.
@@ -146,7 +146,7 @@ public class CraneController : MonoBehaviour
         }
     }
 
-    void ApllyLifting()
+    void ApplyLifting()
     {
         // localEulerAngles.z lies in 0..360. It is mapped to -180..180 so limits below zero work,
         // e.g. 350 becomes -10.
@@ -170,7 +170,7 @@ public class CraneController : MonoBehaviour
         }
     }
 
-    void ApllyHooking()
+    void ApplyHooking()
     {
         // The length is signed, negative when the hook is above the anchor, so raising stops at
         // the anchor height.

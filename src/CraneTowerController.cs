@@ -60,7 +60,7 @@ public class CraneTowerController : MonoBehaviour
     void Tower()
     {
         float towerRotationAxis = CrossPlatformInputManager.GetAxis("CraneTowerHorizontal");
-        ApllyYRotation(tower, towerRotationAxis, speedTower);
+        ApplyYRotation(tower, towerRotationAxis, speedTower);
     }
 
     void UpdateHookModelPosition()
@@ -136,7 +136,7 @@ public class CraneTowerController : MonoBehaviour
         }
     }
 
-    void ApllyYRotation(Transform rotator, float input, float speed)
+    void ApplyYRotation(Transform rotator, float input, float speed)
     {
         if (input != 0)
         {

@@ -25,7 +25,7 @@ public class ItemDelivered : MonoBehaviour
                 ChangeMaterial scriptChangeMaterial = GetComponent<ChangeMaterial>();
                 if(scriptChangeMaterial != null)
                 {
-                    scriptChangeMaterial.ApllyNewMaterail();
+                    scriptChangeMaterial.ApplyNewMaterial();
                 }
             }
 		}

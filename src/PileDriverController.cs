@@ -135,7 +135,7 @@ public class PileDriverController : MonoBehaviour
         // sound is stopped.
         if(Managers.Player.driveRegime != PlayerManager.PlayerState.NonDrive)
         {
-            ApllyTrackOffset();
+            ApplyTrackOffset();
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
             currentHydraulicStatus = false;
@@ -164,9 +164,9 @@ public class PileDriverController : MonoBehaviour
             tower.eulerAngles += new Vector3(0f, speedTower * movement * Time.deltaTime, 0f);
             playHydraulicSound = true;
         }
-        ApllyDrilling();
-        ApllyHooking();
-        ApllyTubing();
+        ApplyDrilling();
+        ApplyHooking();
+        ApplyTubing();
 
         // Play and Stop are called only when the state changes, so the clip does not restart every
         // frame.
@@ -187,7 +187,7 @@ public class PileDriverController : MonoBehaviour
     }
 
 
-    void ApllyHooking()
+    void ApplyHooking()
     {
        float distance = Vector3.Distance(hook.transform.position, trossAnchor.transform.position);
        // A negative distance means the hook is above the anchor.
@@ -215,7 +215,7 @@ public class PileDriverController : MonoBehaviour
     
     }
 
-    void ApllyDrilling()
+    void ApplyDrilling()
     {
         // The drill may rise no higher than the tube minus the start offset, capped by
         // maxDrillPosition.
@@ -223,7 +223,7 @@ public class PileDriverController : MonoBehaviour
 
         maxPos = Mathf.Min(maxPos, maxDrillPosition) ;
 
-        ApllyYTransform(drillControls, drill, minDrillPosition, maxPos, speedDrill,true);
+        ApplyYTransform(drillControls, drill, minDrillPosition, maxPos, speedDrill,true);
         ApplyYRotation(drillControls, drill, speedRotDrill);
 
         // A local height below 145 counts as underground.
@@ -237,14 +237,14 @@ public class PileDriverController : MonoBehaviour
         }    
     }
 
-    void ApllyTubing()
+    void ApplyTubing()
     {
         // The tube may go no lower than the drill plus the start offset, so the two never overlap.
         float minPos = drill.localPosition.y + drillTubeOffset;
 
         minPos = Mathf.Max(minTubePosition, minPos);
 
-        ApllyYTransform(tubeControls, tube, minPos, maxTubePosition, speedMovTubing,false);
+        ApplyYTransform(tubeControls, tube, minPos, maxTubePosition, speedMovTubing,false);
     }
 
 
@@ -253,7 +253,7 @@ public class PileDriverController : MonoBehaviour
     /// A scrollbar value of 1 moves the object up and 0 moves it down, each within its limits. Any
     /// middle value holds it in place.
     /// </summary>
-    void ApllyYTransform(Scrollbar control,Transform obj,float minPos, float maxPos, float speedMovement, bool deformator)
+    void ApplyYTransform(Scrollbar control,Transform obj,float minPos, float maxPos, float speedMovement, bool deformator)
     {
         float t = obj.localPosition.y;
 
@@ -315,7 +315,7 @@ public class PileDriverController : MonoBehaviour
         }
     }
 
-    void ApllyTrackOffset()
+    void ApplyTrackOffset()
     {
 
         float v = CrossPlatformInputManager.GetAxis("PileDriverMovingVertical");

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Settings for one boom section driven by its own slider. The angle limits, speed and can-move
-/// flags are read by ApllyCurving.
+/// flags are read by ApplyCurving.
 /// </summary>
 [System.Serializable]
 public class ArmInput
@@ -222,7 +222,7 @@ public class PumpController : MonoBehaviour
     private void Tower ()
     {
         float input = CrossPlatformInputManager.GetAxis ("ConcretePumpHorizontal");
-        ApllyRotation (tower, input, speedTower);
+        ApplyRotation (tower, input, speedTower);
     }
 
     private void Arm ()
@@ -230,7 +230,7 @@ public class PumpController : MonoBehaviour
         foreach (var a in armsInputs)
         {
             float input = a.input.value;
-            ApllyCurving (a.arm, input, a.speed, a.xRotAxis, a.yRotAxis, a.zRotAxis, a.minAngle, a.maxAngle, a);
+            ApplyCurving (a.arm, input, a.speed, a.xRotAxis, a.yRotAxis, a.zRotAxis, a.minAngle, a.maxAngle, a);
         }
     }
 
@@ -239,7 +239,7 @@ public class PumpController : MonoBehaviour
     /// Zero input leaves the rotation and the sound flag untouched; the turn is about world Y, in
     /// degrees per second scaled by input.
     /// </summary>
-    private void ApllyRotation (Transform rotator, float input, float speed)
+    private void ApplyRotation (Transform rotator, float input, float speed)
     {
         if (input != 0)
         {
@@ -252,7 +252,7 @@ public class PumpController : MonoBehaviour
     /// The slider acts as a three-state switch: 1 raises, 0 lowers, and any value between holds.
     /// Speed is in degrees per second, e.g. 30 * 0.02 = 0.6 degrees per step.
     /// </summary>
-    private float ApllyCurving (Transform rotator, float input, float speed, bool xAxis, bool yAxis, bool zAxis, float minAngle, float maxAngle, ArmInput armInput)
+    private float ApplyCurving (Transform rotator, float input, float speed, bool xAxis, bool yAxis, bool zAxis, float minAngle, float maxAngle, ArmInput armInput)
     {
         Vector3 v = Vector3.zero;
         float s = speed;
