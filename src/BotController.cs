@@ -79,10 +79,10 @@ public class BotController : MonoBehaviour, IManager {
     // The first tick waits respawn_cd, so the dictionary filled below is ready before any spawn.
     StartCoroutine("cr_SpawnCD");
 
-    FillSetOfBotDictitonary();
+    FillSetOfBotDictionary();
   }
 
-  private void FillSetOfBotDictitonary() {
+  private void FillSetOfBotDictionary() {
     botSetDictionary = new Dictionary<int, BotSet>();
     foreach (var set in setOfBot) {
       botSetDictionary.Add(set.objectWithAllowedLayer.layer, set);

@@ -150,11 +150,11 @@ public class CraneController : MonoBehaviour
     {
         // localEulerAngles.z lies in 0..360. It is mapped to -180..180 so limits below zero work,
         // e.g. 350 becomes -10.
-        float angel = (holeCrane.transform.localEulerAngles.z > 180f) ? holeCrane.transform.localEulerAngles.z - 360 : holeCrane.transform.localEulerAngles.z;
+        float angle = (holeCrane.transform.localEulerAngles.z > 180f) ? holeCrane.transform.localEulerAngles.z - 360 : holeCrane.transform.localEulerAngles.z;
         if (holeCraneControl.value == 1)
         {
             // maxLiftingLength and minLiftingLength are compared as angles in degrees.
-            if (angel < maxLiftingLength)
+            if (angle < maxLiftingLength)
             {
                 holeCrane.Rotate(0f, 0f, speedOfLifting * Time.deltaTime);
                 playHydraulicSound = true;
@@ -162,7 +162,7 @@ public class CraneController : MonoBehaviour
         }
         else if (holeCraneControl.value == 0)
         {
-            if (angel > minLiftingLength)
+            if (angle > minLiftingLength)
             {
                 holeCrane.Rotate(0f, 0f, -speedOfLifting * Time.deltaTime);
                 playHydraulicSound = true;

@@ -266,7 +266,7 @@ public class GUIController : MonoBehaviour
     /* Non-drive regime interface
      * Интерфейс не-ездового режима
     */
-    private void SetNoNDriveInterface(int indexNonDrive)
+    private void SetNonDriveInterface(int indexNonDrive)
     {
         // Hides the drive-side controls before showing the panel for the current vehicle. The
         // Truck has no case and falls to the default log.
@@ -338,7 +338,7 @@ public class GUIController : MonoBehaviour
         }
         else
         {
-            SetNoNDriveInterface(0);
+            SetNonDriveInterface(0);
         }
     }
 
@@ -419,7 +419,7 @@ public class GUIController : MonoBehaviour
             // The player state changes before the interface is rebuilt, because the interface
             // builders read Managers.Player.
             Managers.Player.ChangeDriveRegime(PlayerManager.PlayerState.NonDrive);
-            SetNoNDriveInterface(indexNonDrive);
+            SetNonDriveInterface(indexNonDrive);
         }
         else
         {

@@ -8,10 +8,7 @@ public static class GameEvents
 	/// </summary>
 	public const string MISSION_COMPLETED = "MISSION_COMPLETED";
 
-	/// <summary>
-	/// Field name and value differ in spelling; the value is what gets matched.
-	/// </summary>
-	public const string START_DIGGIND = "START_DIGGING";
+	public const string START_DIGGING = "START_DIGGING";
 	public const string STOP_DIGGING = "STOP_DIGGING";
 
 	public const string FILM_START = "FILM_START";

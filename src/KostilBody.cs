@@ -20,10 +20,10 @@ public class KostilBody : MonoBehaviour
     private void OnEnable()
     {
         currentVel = SelfRigidbody.velocity;
-        StartCoroutine(updte());
+        StartCoroutine(UpdateVelocity());
     }
 
-    System.Collections.IEnumerator updte()
+    System.Collections.IEnumerator UpdateVelocity()
     {
         while (true)
         {
@@ -33,13 +33,13 @@ public class KostilBody : MonoBehaviour
 
             yield return new WaitForFixedUpdate();
 
-            float distansDelta = Vector3.Distance(oldVelosVector3, curentVelosVector3);
+            float distanceDelta = Vector3.Distance(oldVelosVector3, curentVelosVector3);
             // Jumps above the limit are scaled by downChange, and by downChange squared at twice
             // the limit. With the defaults 0.5 and 0.9: a jump of 0.7 gives old × 0.9 and a jump
             // of 1.2 gives old × 0.81.
-            if (distansDelta > RangeLimitChange)
+            if (distanceDelta > RangeLimitChange)
             {
-                if (distansDelta < RangeLimitChange * 2)
+                if (distanceDelta < RangeLimitChange * 2)
                 {
                     SelfRigidbody.velocity = new Vector3(oldVelosVector3.x * downChange, oldVelosVector3.y * downChange, oldVelosVector3.z * downChange);
                 }

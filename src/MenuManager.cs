@@ -56,9 +56,9 @@ public class MenuManager : MonoBehaviour
         SceneManager.LoadScene("Game");
     }
 
-    public void ChooseSteering(int indexSteerintType)
+    public void ChooseSteering(int indexSteeringType)
     {
-        int steerintType = indexSteerintType;
+        int steerintType = indexSteeringType;
     }
   
 	private void UpdateAllowedLevels() 

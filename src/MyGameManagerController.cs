@@ -13,11 +13,11 @@ public class MyGameManagerController : MonoBehaviour
     /// <summary>
     /// Seconds between banner requests.
     /// </summary>
-    float lerpValue = 20f;
+    float bannerInterval = 20f;
     /// <summary>
     /// Seconds between native ad attempts, each still subject to the 100% chance from 10.
     /// </summary>
-    float lerpTime = 180f;
+    float nativeInterval = 180f;
 
     private Action mAction;
 
@@ -54,7 +54,7 @@ public class MyGameManagerController : MonoBehaviour
         curTime += Time.deltaTime;
         // Accumulated time rather than Time.time, so it pauses whenever this object is disabled or
         // timeScale is 0.
-        if ((curTime - preTime) > lerpValue)
+        if ((curTime - preTime) > bannerInterval)
         {
             preTime = curTime;
             MyAdvertisementManager.OnShowBannerAds (false);
@@ -62,7 +62,7 @@ public class MyGameManagerController : MonoBehaviour
         }
 
         mcurTime += Time.deltaTime;
-        if ((mcurTime - mpreTime) > lerpTime)
+        if ((mcurTime - mpreTime) > nativeInterval)
         {
             mpreTime = mcurTime;
             MyAdvertisementManager.OnShowNativeAds (10);

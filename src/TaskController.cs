@@ -56,14 +56,14 @@ public class TaskController : MonoBehaviour
         // Checkpoints are visited in index order, so entering checkpoint k moves the target to k +
         // 1.
         nextCheckpointIndex = checkpointIndex + 1;
-        FindNextChekpoint();
+        FindNextCheckpoint();
     }
 
     /// <summary>
     /// The first checkpoint with a matching index wins. With no match, for example after the last
     /// checkpoint, the finish becomes the target.
     /// </summary>
-    void FindNextChekpoint() {
+    void FindNextCheckpoint() {
         for (int i = 0; i < checkpoints.Length; ++i) {
             if (checkpoints[i].checkpointIndex == nextCheckpointIndex) {
                 transform.position = checkpoints[i].transform.position;
@@ -89,7 +89,7 @@ public class TaskController : MonoBehaviour
         nextCheckpointIndex = 0;
         
         if (checkpoints != null && checkpoints.Length > 0) {
-            FindNextChekpoint();
+            FindNextCheckpoint();
         }
         else {
             transform.position = finishPosition.position;
