@@ -23,8 +23,8 @@ public class LeverConcrete : MonoBehaviour {
                 
 	}
     void Update() {
-        float val;
-        if ((val = lever.value) == leverValueCurrent) return;
+        float val = lever.value;
+        if (val == leverValueCurrent) return;
         // A change back to 0.5 or above re-arms firstPush, so the next push below 0.5 fires again.
         if(lever.value < 0.5f && firstPush) {
             Messenger<bool>.Broadcast("CONCRETE_LEVER_CLICKED", true, MessengerMode.DONT_REQUIRE_LISTENER);

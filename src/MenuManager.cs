@@ -58,7 +58,6 @@ public class MenuManager : MonoBehaviour
 
     public void ChooseSteering(int indexSteeringType)
     {
-        int steerintType = indexSteeringType;
     }
   
 	private void UpdateAllowedLevels() 

@@ -47,7 +47,7 @@ public static class Messenger {
 	public static void Broadcast(string eventType, MessengerMode mode) {
         // A CAMERA_CLICKED broadcast first calls MyAdvertisementManager.OnShowInnerAds(2), before
         // any listener runs.
-        if (eventType.Equals("CAMERA_CLICKED") || eventType.Equals("CAMERA_CLICKED"))
+        if (eventType.Equals("CAMERA_CLICKED"))
         {
             Debug.Log("killer Broadcast 切换视角或操作台广告");
             MyAdvertisementManager.OnShowInnerAds(2);
@@ -73,8 +73,7 @@ public static class Messenger {
         // returnCall before the next handler runs.
         var result = from del in list select InvokeHandler(del);
 
-        // The values are already TReturn, so Cast changes nothing.
-        foreach (var item in result.Cast<TReturn>())
+        foreach (var item in result)
         {
             returnCall(item);
         }

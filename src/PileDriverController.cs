@@ -193,8 +193,6 @@ public class PileDriverController : MonoBehaviour
        // A negative distance means the hook is above the anchor.
        distance = (hook.transform.position.y > trossAnchor.transform.position.y) ? -distance : distance;
 
-       float p = hook.transform.position.y; 
-
 
        // The scrollbar ends pick the direction: 0 lengthens the cable up to maxTrosLength and 1
        // shortens it to no less than 7 units.
